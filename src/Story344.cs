@@ -403,7 +403,7 @@ public class Story344 : MonoBehaviour {
         if(check==10)
         {
 
-            if (boyMain.amin.transform.position.y <= boyEnamy.amin.transform.position.x + 1)
+            if (boyMain.amin.transform.position.y <= boyEnamy.amin.transform.position.y + 1)
             {
                 check = 11;
                StartCoroutine( DelayPlay());

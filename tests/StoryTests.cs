@@ -41,9 +41,14 @@ public class StoryTests
         Assert.Equal(1, Time.timeScale);
     }
 
-    [Fact]
-    public void PlayRunsTheSecondPartUntilBoyMainDies()
+    [Theory]
+    [InlineData(0)]
+    [InlineData(-10)]
+    public void PlayRunsTheSecondPartUntilBoyMainDies(float sceneX)
     {
+        // The same scene laid out further left: step 11 still waits only for boyMain to land.
+        foreach (Transform root in new[] { story.tagetStopWalk, story.tagetRunUp, story.tagetFight, story.boyMain.transform, story.boyEnamy.transform, story.enamy1.transform, story.enamy2.transform, story.enamy3.transform })
+            root.position += new Vector3(sceneX, 0, 0);
         RunUntil(() => Uimanager.instance.btnPlay.activeSelf);
         story.Play();
         RunUntil(() => !story.boyMain.amin.gameObject.activeSelf);
