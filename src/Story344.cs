@@ -74,8 +74,8 @@ public class Story344 : MonoBehaviour {
             boyEnamy.amin.SetFloat("Blend", 1);
             boyMain.amin.SetFloat("Blend", 0.14f);
             boyEnamy.Turning(180);
-            // Enemy animators are frozen here. Each one is re-enabled just before its own run (83,
-            // 114, 175).
+            // Enemy animators are frozen here. Each one is re-enabled just before its own run (steps
+            // 2, 4 and 7).
             for(int a=0;a<listEnmay.Count;a++)
             {
                 listEnmay[a].amin.enabled = false;
@@ -110,7 +110,7 @@ public class Story344 : MonoBehaviour {
             yield return new WaitForSeconds(0.35f);
             SoundManager.instance.hitFight.Play();
             // The collider is switched off before the death force is applied. This order is
-            // repeated for enamy2 (157) and boyMain (290).
+            // repeated for enamy2 (step 7) and boyMain (step 13).
             enamy1.GetComponent<CapsuleCollider2D>().enabled = false;
             enamy1.BackPlayerToPosAminXY();
             enamy1.Ondie();
@@ -342,7 +342,7 @@ public class Story344 : MonoBehaviour {
 
 
         // These ifs are not chained with else, so one frame can pass several steps. For example,
-        // setting check to 2 here lets the test at 332 run in the same frame.
+        // setting check to 2 here lets the check == 2 test below run in the same frame.
         if (check==1)
         {
             if(boyEnamy.amin.transform.position.x<=tagetStopWalk.position.x)
